@@ -238,6 +238,21 @@ public class PlaySceneController : MonoBehaviour
         
     }
 
+    // The end screens' buttons go back through the loading scene, which shows one interstitial for the
+    // trip from play, then to the menu or straight to its car selection.
+    public void HomeButtonClick()
+    {
+        AdsManager.FromPlay = true;
+        MAinButtonControl.IsMain = true;
+        Application.LoadLevel(0);
+    }
+    public void NextButtonClick()
+    {
+        AdsManager.FromPlay = true;
+        MAinButtonControl.IsNext = true;
+        Application.LoadLevel(0);
+    }
+
     // Update is called once per frame
     void Update()
     {
