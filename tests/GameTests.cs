@@ -379,16 +379,18 @@ public class LevelTests : GameTest
     public void End_screens_lead_back_through_loading_to_the_menu_or_car_selection()
     {
         ToLevel(1);
-        Type("drive", "drive", "drive", "click HomeButtonClick", "wait 1.1");
+        Type("drive", "drive", "drive");
+        var before = Output.Length;
+        Type("click HomeButtonClick", "wait 2.1");
+        Assert.Single(Regex.Matches(Output.Substring(before), "Chartboost interstitial"));
         Assert.False(AdsManager.FromPlay);
-        Type("wait 1");
         Assert.True(Menu.PlayButtons.activeSelf);
         Assert.False(MAinButtonControl.IsMain);
         Assert.True(Menu.LevelBtn[1].GetComponent<UnityEngine.UI.Button>().interactable);
 
         Type("click LevelsButtonClick 2", "wait 51");
         Assert.True(Level.LevelFailScreen.activeSelf);
-        var before = Output.Length;
+        before = Output.Length;
         Type("click NextButtonClick", "wait 2.1");
         Assert.Single(Regex.Matches(Output.Substring(before), "Chartboost interstitial"));
         Assert.True(Menu.CarSelectionButton.activeSelf);
