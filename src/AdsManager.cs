@@ -124,6 +124,8 @@ public class AdsManager : MonoBehaviour
 
 	public void InitSmartBannerAtTop()
 	{
+		if (AdmobBanner != null)
+			AdmobBanner.Destroy();
 		AdmobBanner = new BannerView(BannerAdId, AdSize.SmartBanner, AdPosition.Top);
 
 		AdRequest request = new AdRequest.Builder().Build();
@@ -131,6 +133,8 @@ public class AdsManager : MonoBehaviour
 	}
 	public void InitSmartBannerAtBottom()
 	{
+		if (AdmobBanner != null)
+			AdmobBanner.Destroy();
 		AdmobBanner = new BannerView(BannerAdId, AdSize.SmartBanner, AdPosition.Bottom);
 
 		AdRequest request = new AdRequest.Builder().Build();
@@ -141,6 +145,8 @@ public class AdsManager : MonoBehaviour
 	{
 		// The simple top banner is anchored top-left, unlike the smart one, which is centred at
 		// the top.
+		if (AdmobBanner != null)
+			AdmobBanner.Destroy();
 		AdmobBanner = new BannerView(BannerAdId, AdSize.Banner, AdPosition.TopLeft);
 
 		AdRequest request = new AdRequest.Builder().Build();
@@ -148,6 +154,8 @@ public class AdsManager : MonoBehaviour
 	}
 	public void InitBannerAtBottom()
 	{
+		if (AdmobBanner != null)
+			AdmobBanner.Destroy();
 		AdmobBanner = new BannerView(BannerAdId, AdSize.Banner, AdPosition.Bottom);
 
 		AdRequest request = new AdRequest.Builder().Build();

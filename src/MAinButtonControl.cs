@@ -283,6 +283,7 @@ public class MAinButtonControl : MonoBehaviour
             int alsomyMoney = PlayerPrefs.GetInt("TotalCash");
             alsomyMoney = alsomyMoney - Money;
             PlayerPrefs.SetInt("TotalCash", alsomyMoney);
+            TotalCoinsText.text = alsomyMoney.ToString();
             BuyButtonCar1.interactable = false;
             SelectButton.interactable = true;
         }
@@ -300,6 +301,7 @@ public class MAinButtonControl : MonoBehaviour
             int alsomyMoney = PlayerPrefs.GetInt("TotalCash");
             alsomyMoney = alsomyMoney - Money;
             PlayerPrefs.SetInt("TotalCash", alsomyMoney);
+            TotalCoinsText.text = alsomyMoney.ToString();
             BuyButtonCar2.interactable = false;
             SelectButton.interactable = true;
         }

@@ -285,10 +285,14 @@ public class PlaySceneController : MonoBehaviour
             // Cleared first because the flag is static; leaving it set would re-run this branch
             // every frame, adding the coins to TotalCash again each time.
             CheckpointsCounter.IsLevelComplete = false;
+            // The fail branch above must not fire later, while the slowed timer runs on under the
+            // complete screen.
+            ad = true;
             PlayButton.SetActive(false);
 
-            // Progress stops at 15, matching the highest level that has a start position in Awake.
-            if (PlayerPrefs.GetInt("LevelCompleted") < 15)
+            // Progress stops at 15, matching the highest level that has a start position in Awake, and
+            // a run that already failed unlocks nothing.
+            if (PlayerPrefs.GetInt("LevelCompleted") < 15 && LevelFailScreen.activeInHierarchy == false)
             {
 
                 // Progress advances only when the level just played is the furthest unlocked one,

@@ -1,5 +1,5 @@
 // Stand-in for the AdMob plug-in (GoogleMobileAds.Api), with only the members AdsManager calls. No ad is fetched
-// or drawn: a request loads unless NO_ADS names admob, what is shown or hidden is printed, and showing an ad
+// or drawn: a request loads unless NO_ADS names admob, what is shown, hidden or destroyed is printed, and showing an ad
 // uses it up.
 using System;
 
@@ -46,6 +46,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => loaded = AdNetworks.HasAd("admob");
         public void Show() => Console.WriteLine(description + (loaded ? " shown" : ": no ad to show"));
         public void Hide() => Console.WriteLine(description + " hidden");
+        public void Destroy() => Console.WriteLine(description + " destroyed");
     }
 
     public class InterstitialAd

@@ -85,6 +85,8 @@ public class LoadingAndAdsTests : GameTest
         ads.HideBanner();
         Assert.Equal(2, Regex.Matches(Output, "AdMob interstitial InterstitialAdId-placeholder shown").Count);
         Assert.Contains("(SmartBanner at Bottom) hidden", Output);
+        ads.ShowBannerAtTop();
+        Assert.Contains("(SmartBanner at Bottom) destroyed", Output);
 
         Type("wait 2.1");
         Application.LoadLevel(0);
@@ -184,12 +186,14 @@ public class MenuTests : GameTest
         Assert.Equal(400, PlayerPrefs.GetInt("TotalCash"));
         Assert.Equal(2, PlayerPrefs.GetInt("Buy1"));
         Assert.False(Menu.BuyButtonCar2.interactable);
+        Assert.Equal("400", Menu.TotalCoinsText.text);
         Type("click BuyCarButton3");
         Assert.Equal(400, PlayerPrefs.GetInt("TotalCash"));
         Type("click BuyCarButton2");
         Assert.Equal(0, PlayerPrefs.GetInt("TotalCash"));
         Assert.Equal(1, PlayerPrefs.GetInt("Buy"));
         Assert.False(Menu.BuyButtonCar1.interactable);
+        Assert.Equal("0", Menu.TotalCoinsText.text);
     }
 
     [Fact]
@@ -351,6 +355,8 @@ public class LevelTests : GameTest
         Assert.True(Level.LevelCompleteScreen.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("TotalCash"));
         Assert.Equal("1", Level.TotalScroeText.text);
+        Type("wait 1000");
+        Assert.False(Level.LevelFailScreen.activeSelf);
     }
 
     [Theory]
