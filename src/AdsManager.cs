@@ -8,7 +8,7 @@ using System;
 
 public class AdsManager : MonoBehaviour
 {
-	public static bool IsAdWtched, FromPlay;
+	public static bool IsAdWatched, FromPlay;
 	public static int currentlevel=0;
 
 	[Header("Admob Id's")]

@@ -32,7 +32,7 @@ public class MAinButtonControl : MonoBehaviour
     #region Awake
     void Awake()
     {
-        if (AdsManager.IsAdWtched == true)
+        if (AdsManager.IsAdWatched == true)
         {
             AdBtn.SetActive(false);
         }
@@ -346,7 +346,7 @@ public class MAinButtonControl : MonoBehaviour
         {
             TotalCoinsText.text = PlayerPrefs.GetInt("TotalCash").ToString();
             AdText.text = "Coins\nRewarded";
-            AdsManager.IsAdWtched = true;
+            AdsManager.IsAdWatched = true;
             AdBtn.SetActive(false);
         }
         else

@@ -26,7 +26,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("NO_ADS", null);
         Console.SetOut(output);
         Engine.Clear();
-        AdsManager.IsAdWtched = AdsManager.FromPlay = false;
+        AdsManager.IsAdWatched = AdsManager.FromPlay = false;
         MAinButtonControl.IsNext = MAinButtonControl.IsMain = false;
         CheckpointsCounter.IsLevelComplete = false;
         PlayerScript.TotalGetCoins = 0;
@@ -138,7 +138,7 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt("Lev", 5);
         PlayerPrefs.SetString("Sound", "Off");
         PlayerPrefs.SetInt("TotalCash", 250);
-        AdsManager.IsAdWtched = true;
+        AdsManager.IsAdWatched = true;
         MAinButtonControl.IsNext = true;
         ToMenu();
         Assert.True(Unlocked(5));
