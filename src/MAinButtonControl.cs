@@ -280,10 +280,10 @@ public class MAinButtonControl : MonoBehaviour
         if (PlayerPrefs.GetInt("TotalCash") >= Money)
         {
             PlayerPrefs.SetInt("Buy", 1);
-            int alsomyMoney = PlayerPrefs.GetInt("TotalCash");
-            alsomyMoney = alsomyMoney - Money;
-            PlayerPrefs.SetInt("TotalCash", alsomyMoney);
-            TotalCoinsText.text = alsomyMoney.ToString();
+            int TotalCash = PlayerPrefs.GetInt("TotalCash");
+            TotalCash = TotalCash - Money;
+            PlayerPrefs.SetInt("TotalCash", TotalCash);
+            TotalCoinsText.text = TotalCash.ToString();
             BuyButtonCar1.interactable = false;
             SelectButton.interactable = true;
         }
@@ -298,10 +298,10 @@ public class MAinButtonControl : MonoBehaviour
         if (PlayerPrefs.GetInt("TotalCash") >= Money)
         {
             PlayerPrefs.SetInt("Buy1", 2);
-            int alsomyMoney = PlayerPrefs.GetInt("TotalCash");
-            alsomyMoney = alsomyMoney - Money;
-            PlayerPrefs.SetInt("TotalCash", alsomyMoney);
-            TotalCoinsText.text = alsomyMoney.ToString();
+            int TotalCash = PlayerPrefs.GetInt("TotalCash");
+            TotalCash = TotalCash - Money;
+            PlayerPrefs.SetInt("TotalCash", TotalCash);
+            TotalCoinsText.text = TotalCash.ToString();
             BuyButtonCar2.interactable = false;
             SelectButton.interactable = true;
         }
