@@ -54,7 +54,7 @@ public class AdsManager : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		if ((bool)instance)
+		if (instance)
 		{
 			DestroyImmediate(gameObject);
 			return;
