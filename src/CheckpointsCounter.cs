@@ -10,7 +10,7 @@ public class CheckpointsCounter : MonoBehaviour
   
 	/// <summary>
 	/// Counts checkpoints passed this run. It starts at 0 and goes up by one on each player entry.
-	/// Nothing in the shown code resets it, since the component is rebuilt when the scene loads.
+	/// Nothing here resets it, since the component is rebuilt when the scene loads.
 	/// </summary>
 	int Counter;
 	/// <summary>
